@@ -1,0 +1,25 @@
+using UnityEngine;
+public class BgMove : MonoBehaviour
+{
+    public bool canMove = true;
+    void Start () {
+        
+    }
+    void Update () {
+        // One step left is 40 units for the background, versus 158 for roads.
+        Vector3 nextPosition = transform.position - new Vector3(40f, 0f, 0f);
+        // Shifts only once per tap cycle; canMove is never reset here, so later taps rely on the
+        // continuous scroll below.
+        if (Input.GetMouseButtonDown(button: 0) && !Player.Instance.isPause && GameControl.Instance.gameState == GameState.Runing && Road.roadNum >= 2 && Player.Instance.isInGame && canMove) {
+            iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f}));
+            canMove = false;
+        }
+        if (GameControl.Instance.gameState == GameState.Runing) {
+            transform.Translate(translation: Vector3.left * Time.deltaTime * 40f);
+        }
+        // Wraps after scrolling a full 1280-unit panel, jumping 2560 so two panels tile endlessly.
+        if (transform.position.x <= -1280f) {
+            transform.position += new Vector3(2560f, 0f, 0f);
+        }
+    }
+}
