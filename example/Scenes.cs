@@ -26,6 +26,8 @@ public static class Scenes
     }
 
     static void Game() {
+        // Before the player: Road2Move slides while Player.canMouseDown is still open, which the
+        // player's own Update closes on the tap.
         Add<Road2Move>(Sprite("StartPlatform", -250f, 232f, "game_road"));
         GameObject you = Make("Player", -250f, 272f);
         you.tag = "Player";

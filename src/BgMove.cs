@@ -8,8 +8,11 @@ public class BgMove : MonoBehaviour
     void Update () {
         // One step left is 40 units for the background, versus 158 for roads.
         Vector3 nextPosition = transform.position - new Vector3(40f, 0f, 0f);
-        // Shifts only once per tap cycle; canMove is never reset here, so later taps rely on the
-        // continuous scroll below.
+        // Shifts once per tap cycle: re-armed while the player may step again, as landing re-arms
+        // the roads.
+        if (Player.Instance.canMouseDown) {
+            canMove = true;
+        }
         if (Input.GetMouseButtonDown(button: 0) && !Player.Instance.isPause && GameControl.Instance.gameState == GameState.Runing && Road.roadNum >= 2 && Player.Instance.isInGame && canMove) {
             iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f}));
             canMove = false;

@@ -245,6 +245,9 @@ public class GameTests
         Engine.Run(1.2f);
         Step();
         Engine.Run(2.3f);
+        Step();
+        Engine.Run(3f);
+        Assert.DoesNotContain(Engine.objects, o => o.name == "StartPlatform");
         Transform background = Find("Background1").transform, cloud = Find("Cloud").transform, magma = Find("Magma1").transform;
         float x = background.position.x, cloudX = cloud.position.x, magmaX = magma.position.x;
         Step();
@@ -253,7 +256,6 @@ public class GameTests
         Assert.Equal(x - 40f - 40f * 14 / 60, background.position.x, 0.01f);
         Assert.Equal(cloudX - 55f * 32 / 60, cloud.position.x, 0.01f);
         Assert.Equal(magmaX - 60f * 32 / 60, magma.position.x, 0.01f);
-        Assert.DoesNotContain(Engine.objects, o => o.name == "StartPlatform");
         background.position = new Vector3(-1280f, 0f, 0f);
         cloud.position = new Vector3(-600f, 330f, 0f);
         magma.position = new Vector3(-390f, -350f, 0f);
@@ -261,7 +263,6 @@ public class GameTests
         Assert.Equal(1280f - 40f / 60, background.position.x, 0.01f);
         Assert.Equal(1000f - 55f / 60, cloud.position.x, 0.01f);
         Assert.DoesNotContain(Engine.objects, o => o.name == "Magma1");
-        Engine.Run(1.5f);
         Assert.InRange(Find("Magma2").transform.position.y, -400f, -300f);
     }
 
