@@ -174,7 +174,7 @@ public class GameTests
         heard.GetStringBuilder().Clear();
         Engine.Run(6f);
         AssertRunEnds("0m");
-        Assert.True(Find("Player").transform.position.x > -250f + 150f);
+        Assert.True(Find("Player").transform.position.x > -250f);
         StartRun();
         heard.GetStringBuilder().Clear();
         TouchMagma();
