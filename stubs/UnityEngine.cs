@@ -141,10 +141,10 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>A box for taps (2D Toolkit's buttons), centre and size in world units.</summary>
+    /// <summary>A box for taps (2D Toolkit's buttons) around its object, its size in world units.</summary>
     public class BoxCollider : Behaviour
     {
-        public Vector3 center, size;
+        public Vector3 size;
     }
 
     public class Collider2D : Behaviour { }

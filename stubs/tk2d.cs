@@ -44,7 +44,7 @@ public class tk2dButton : MonoBehaviour
     }
     bool Hit() {
         BoxCollider box = GetComponent<BoxCollider>();
-        Vector3 tap = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position - box.center;
+        Vector3 tap = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
         return box.enabled && System.Math.Abs(tap.x) <= box.size.x / 2f && System.Math.Abs(tap.y) <= box.size.y / 2f;
     }
 }
