@@ -30,7 +30,7 @@ public static class Program
     static bool Number(string word, out float value) =>
         float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
-    /// <summary>Prints each active object that is seen: its name, position, and sprite, text or animation.</summary>
+    /// <summary>Prints each active object that is seen: its name, position, sprite, text or animation, and scale.</summary>
     static void Show() {
         foreach (GameObject o in Engine.objects) {
             string seen = null;
@@ -39,6 +39,8 @@ public static class Program
             }
             if (o.GetComponent<tk2dTextMesh>() is tk2dTextMesh text) seen = "text " + text.text;
             if (o.GetComponent<tk2dSpriteAnimator>() is tk2dSpriteAnimator clip) seen = "animation " + clip.clipName;
+            float scale = o.transform.localScale.x;
+            if (scale != 1f) seen += $" scale {scale:0.##}";
             if (seen != null && o.activeInHierarchy) Console.WriteLine($"{o.name} {o.transform.position} {seen}");
         }
     }
