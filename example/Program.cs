@@ -40,7 +40,7 @@ public static class Program
             if (o.GetComponent<tk2dTextMesh>() is tk2dTextMesh text) seen = "text " + text.text;
             if (o.GetComponent<tk2dSpriteAnimator>() is tk2dSpriteAnimator clip) seen = "animation " + clip.clipName;
             float scale = o.transform.localScale.x;
-            if (scale != 1f) seen += $" scale {scale:0.##}";
+            if (seen != null && scale != 1f) seen += $" scale {scale:0.##}";
             if (seen != null && o.activeInHierarchy) Console.WriteLine($"{o.name} {o.transform.position} {seen}");
         }
     }
