@@ -18,7 +18,7 @@ public class Player : MonoBehaviour
     public tk2dTextMesh Score;
     float fallspeed = 500f;
     float dieFallSpeed = 500f;
-    bool a;
+    bool isEndingShown;
     tk2dSpriteAnimator playerAnimation;
     GameObject[] allRoads;
     public AudioClip SE_Foot_L;
@@ -46,7 +46,7 @@ public class Player : MonoBehaviour
         GameManager.GameOver -= new GameManager.GameEvent(GameOver);
     }
     private void GameStart() {
-        a = false;
+        isEndingShown = false;
         nowscore = 0;
         playerAnimation.Play(name: "Stay");
         isRoadNeedFall = true;
@@ -119,8 +119,8 @@ public class Player : MonoBehaviour
         EffectMusicController.Instance.Play(SE_Death);
         yield return new WaitForSeconds(seconds: 0.4f);
         // Guards against showing the ending more than once per run.
-        if (!a) {
-            a = true;
+        if (!isEndingShown) {
+            isEndingShown = true;
             Ending.Instance.Show(score: nowscore);
         }
     }
@@ -134,7 +134,7 @@ public class Player : MonoBehaviour
         // Only the landing trigger re-arms the next road spawn and lets every road slide once
         // more.
         if (other.tag == "Change") {
-            StartCoroutine("aaa");
+            StartCoroutine("OpenMouseDown");
             isRoadNeedFall = true;
             nowscore += 5;
             foreach (var aRoad in allRoads) {
@@ -148,7 +148,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// canMouseDown reopens 0.2 s after landing to debounce taps.
     /// </summary>
-    IEnumerator aaa() {
+    IEnumerator OpenMouseDown() {
         yield return new WaitForSeconds(seconds: 0.2f);
         canMouseDown = true;
     }
