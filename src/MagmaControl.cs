@@ -31,15 +31,15 @@ public class MagmaControl : MonoBehaviour
         while (true) {
             // The float Range overload includes both ends.
             float y = UnityEngine.Random.Range(maPos.position.y, maPos.position.y + 100f);
-            Vector3 positionIndex = new Vector3(370f, y, 0f);
+            Vector3 magmaPosition = new Vector3(370f, y, 0f);
             switch (index) {
             case 1:
-                Instantiate(original: magma1Prefab, position: positionIndex, rotation: Quaternion.identity);
+                Instantiate(original: magma1Prefab, position: magmaPosition, rotation: Quaternion.identity);
                 index = 2;
                 yield return new WaitForSeconds(seconds: waitTime);
                 break;
             case 2:
-                Instantiate(original: magma2Prefab, position: positionIndex, rotation: Quaternion.identity);
+                Instantiate(original: magma2Prefab, position: magmaPosition, rotation: Quaternion.identity);
                 index = 1;
                 yield return new WaitForSeconds(seconds: waitTime);
                 break;
