@@ -14,7 +14,7 @@ public class BgMove : MonoBehaviour
             canMove = true;
         }
         if (Input.GetMouseButtonDown(button: 0) && !Player.Instance.isPause && GameControl.Instance.gameState == GameState.Runing && Road.roadNum >= 2 && Player.Instance.isInGame && canMove) {
-            iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f}));
+            iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f));
             canMove = false;
         }
         if (GameControl.Instance.gameState == GameState.Runing) {

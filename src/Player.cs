@@ -58,7 +58,7 @@ public class Player : MonoBehaviour
         GameControl.Instance.gameState = GameState.Ending;
         // Delays the ending panel until the death fall finishes: 0.38 s plus the distance to y
         // -267 at 500 units/s; from y 233 that is 0.38 + 1.0 = 1.38 s.
-        iTween.MoveTo(EndingView, iTween.Hash(new object[]{"y", 0, "easetype", iTween.EaseType.easeOutBounce, "time", 1f, "delay", 0.38f + (transform.position.y + 267f) / dieFallSpeed}));
+        iTween.MoveTo(EndingView, iTween.Hash("y", 0, "easetype", iTween.EaseType.easeOutBounce, "time", 1f, "delay", 0.38f + (transform.position.y + 267f) / dieFallSpeed));
         BackgroundMusicController.Instance.Play(BGM_Result);
     }
     void Update () {
@@ -84,11 +84,11 @@ public class Player : MonoBehaviour
             if (Road.roadNum < 2) {
                 playerAnimation.Play(name: "Move");
                 StartCoroutine("MoveSound");
-                iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f, "oncomplete", "isDie"}));
+                iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f, "oncomplete", "isDie"));
             } else if (Road.roadNum >= 2) {
                 playerAnimation.Play(name: "Move");
                 StartCoroutine("MoveSound");
-                iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", transform.position, "easetype", iTween.EaseType.linear, "time", 0.3f, "oncomplete", "isDie"}));
+                iTween.MoveTo(this.gameObject, iTween.Hash("position", transform.position, "easetype", iTween.EaseType.linear, "time", 0.3f, "oncomplete", "isDie"));
             }
         }
         // Rewritten every frame; concatenating string.Empty turns the int into text.
@@ -102,7 +102,7 @@ public class Player : MonoBehaviour
         if (road.goonGame) {
             playerAnimation.Play(name: "Fall");
             // Duration is distance over speed: 200 units down takes 0.4 s.
-            iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"y", Road.nowPosition.y + 40f, "easetype", iTween.EaseType.linear, "time", (transform.position.y - Road.nowPosition.y) / fallspeed, "oncomplete", "ChangeToStay"}));
+            iTween.MoveTo(this.gameObject, iTween.Hash("y", Road.nowPosition.y + 40f, "easetype", iTween.EaseType.linear, "time", (transform.position.y - Road.nowPosition.y) / fallspeed, "oncomplete", "ChangeToStay"));
         }
     }
     void ChangeToStay() {
@@ -113,7 +113,7 @@ public class Player : MonoBehaviour
     }
     IEnumerator Die() {
         playerAnimation.Play(name: "Die");
-        iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"y", -430f, "easetype", iTween.EaseType.linear, "time", (transform.position.y + 430f) / dieFallSpeed}));
+        iTween.MoveTo(this.gameObject, iTween.Hash("y", -430f, "easetype", iTween.EaseType.linear, "time", (transform.position.y + 430f) / dieFallSpeed));
         yield return new WaitForSeconds(seconds: (transform.position.y + 430f) / dieFallSpeed);
         playerAnimation.Play(name: "Effect");
         EffectMusicController.Instance.Play(SE_Death);
@@ -128,7 +128,7 @@ public class Player : MonoBehaviour
         Vector3 nextPosition = transform.position + new Vector3(158f, 0f, 0f);
         playerAnimation.Play(name: "Move");
         StartCoroutine("MoveSound");
-        iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f}));
+        iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f));
     }
     void OnTriggerEnter2D(Collider2D other) {
         // Only the landing trigger re-arms the next road spawn and lets every road slide once

@@ -53,7 +53,7 @@ public class Road : MonoBehaviour
             isDie();
             // Each road slides 158 left once per landing; Player re-enables canMove.
             if (Player.Instance.isInGame && canMove && roadNum >= 2) {
-                iTween.MoveTo(this.gameObject, iTween.Hash(new object[]{"position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f}));
+                iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f));
                 canMove = false;
             }
         }
