@@ -33,7 +33,7 @@ public class BackToTitle : MonoBehaviour
                 // Alpha grows by the running counter, not a fixed step: 0, 0.05, 0.1... so it
                 // saturates at 1 after about seven ticks.
                 View.color += new Color(0f, 0f, 0f, i);
-                yield return new WaitForSeconds(seconds: 0.05f);
+                yield return new WaitForSeconds(0.05f);
                 i += 0.05f;
             }
         Application.LoadLevel(0);
@@ -42,7 +42,7 @@ public class BackToTitle : MonoBehaviour
     float i = 0f;
             while (i < 1f) {
                 View.color += new Color(0f, 0f, 0f, i);
-                yield return new WaitForSeconds(seconds: 0.05f);
+                yield return new WaitForSeconds(0.05f);
                 i += 0.05f;
             }
         // Loads scene index 1, the game scene, rather than the title at index 0.

@@ -13,12 +13,12 @@ public class BgMove : MonoBehaviour
         if (Player.Instance.canMouseDown) {
             canMove = true;
         }
-        if (Input.GetMouseButtonDown(button: 0) && !Player.Instance.isPause && GameControl.Instance.gameState == GameState.Runing && Road.roadNum >= 2 && Player.Instance.isInGame && canMove) {
+        if (Input.GetMouseButtonDown(0) && !Player.Instance.isPause && GameControl.Instance.gameState == GameState.Runing && Road.roadNum >= 2 && Player.Instance.isInGame && canMove) {
             iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f));
             canMove = false;
         }
         if (GameControl.Instance.gameState == GameState.Runing) {
-            transform.Translate(translation: Vector3.left * Time.deltaTime * 40f);
+            transform.Translate(Vector3.left * Time.deltaTime * 40f);
         }
         // Wraps after scrolling a full 1280-unit panel, jumping 2560 so two panels tile endlessly.
         if (transform.position.x <= -1280f) {

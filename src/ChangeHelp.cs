@@ -19,7 +19,7 @@ public class ChangeHelp : MonoBehaviour
     while (true) {
                 if (Title.color.a > 0f) {
                     Title.color -= new Color(0f, 0f, 0f, 0.1f);
-                    yield return new WaitForSeconds(seconds: 0.1f);
+                    yield return new WaitForSeconds(0.1f);
                 }
                 if (Title.color.a <= 0f) {
                     Title.color = new Color(1f, 1f, 1f, 1f);

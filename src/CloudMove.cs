@@ -6,7 +6,7 @@ public class CloudMove : MonoBehaviour
     }
     void Update () {
         if (GameControl.Instance.gameState == GameState.Runing) {
-            transform.Translate(translation: Vector3.left * Time.deltaTime * 55f);
+            transform.Translate(Vector3.left * Time.deltaTime * 55f);
             // Wraps 1600 units right once past -600, keeping clouds cycling only while the game
             // runs.
             if (transform.position.x < -600f) {

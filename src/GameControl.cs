@@ -14,8 +14,8 @@ public class GameControl : MonoBehaviour
     void Update () {
         // The first tap release on the help overlay dismisses it, starts the run and fires the
         // game-start event.
-        if (MainHelp.gameObject.activeSelf && Input.GetMouseButtonUp(button: 0)) {
-            MainHelp.gameObject.SetActive(value: false);
+        if (MainHelp.gameObject.activeSelf && Input.GetMouseButtonUp(0)) {
+            MainHelp.gameObject.SetActive(false);
             gameState = GameState.Runing;
             GameManager.TriggerGameStart();
         }

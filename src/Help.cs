@@ -6,7 +6,7 @@ public class Help : MonoBehaviour
     public BoxCollider sound;
     public BoxCollider start;
     public void NeedHelp() {
-        HelpView.gameObject.SetActive(value: true);
+        HelpView.gameObject.SetActive(true);
         EffectMusicController.Instance.Play(SE_Coin);
         gameObject.GetComponent<BoxCollider>().enabled = false;
         sound.enabled = false;
@@ -16,8 +16,8 @@ public class Help : MonoBehaviour
     /// Any tap release hides help and re-enables the three buttons disabled while it shows.
     /// </summary>
     void Update () {
-        if (HelpView.gameObject.activeSelf && Input.GetMouseButtonUp(button: 0)) {
-            HelpView.gameObject.SetActive(value: false);
+        if (HelpView.gameObject.activeSelf && Input.GetMouseButtonUp(0)) {
+            HelpView.gameObject.SetActive(false);
             gameObject.GetComponent<BoxCollider>().enabled = true;
             sound.enabled = true;
             start.enabled = true;

@@ -34,14 +34,14 @@ public class MagmaControl : MonoBehaviour
             Vector3 magmaPosition = new Vector3(370f, y, 0f);
             switch (index) {
             case 1:
-                Instantiate(original: magma1Prefab, position: magmaPosition, rotation: Quaternion.identity);
+                Instantiate(magma1Prefab, magmaPosition, Quaternion.identity);
                 index = 2;
-                yield return new WaitForSeconds(seconds: waitTime);
+                yield return new WaitForSeconds(waitTime);
                 break;
             case 2:
-                Instantiate(original: magma2Prefab, position: magmaPosition, rotation: Quaternion.identity);
+                Instantiate(magma2Prefab, magmaPosition, Quaternion.identity);
                 index = 1;
-                yield return new WaitForSeconds(seconds: waitTime);
+                yield return new WaitForSeconds(waitTime);
                 break;
             }
         }

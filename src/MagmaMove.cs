@@ -7,11 +7,11 @@ public class MagmaMove : MonoBehaviour
     }
     void Update () {
         if (GameControl.Instance.gameState == GameState.Runing) {
-            transform.Translate(translation: Vector3.left * speed * Time.deltaTime);
+            transform.Translate(Vector3.left * speed * Time.deltaTime);
         }
         // Removed once past -390, the same left edge used by roads.
         if (transform.position.x < -390f) {
-            Destroy(obj: this.gameObject);
+            Destroy(this.gameObject);
         }
     }
 }

@@ -48,7 +48,7 @@ public class Player : MonoBehaviour
     private void GameStart() {
         isEndingShown = false;
         nowscore = 0;
-        playerAnimation.Play(name: "Stay");
+        playerAnimation.Play("Stay");
         isRoadNeedFall = true;
         EndingView.transform.position = new Vector3(0f, 1200f, -1f);
     }
@@ -62,13 +62,13 @@ public class Player : MonoBehaviour
         BackgroundMusicController.Instance.Play(BGM_Result);
     }
     void Update () {
-        allRoads = GameObject.FindGameObjectsWithTag(tag: "Road");
+        allRoads = GameObject.FindGameObjectsWithTag("Road");
         Vector3 nowPosition = this.gameObject.transform.position;
         Vector3 nextPosition = new Vector3(nowPosition.x + 158f, nowPosition.y, nowPosition.z);
         // A tap in the top-left corner (x <= -180, y >= 380) is the pause button, so it must not
         // count as a step.
-        if (Camera.main.ScreenToWorldPoint(position: Input.mousePosition).x <= -180f) {
-            if (Camera.main.ScreenToWorldPoint(position: Input.mousePosition).y >= 380f) {
+        if (Camera.main.ScreenToWorldPoint(Input.mousePosition).x <= -180f) {
+            if (Camera.main.ScreenToWorldPoint(Input.mousePosition).y >= 380f) {
                 isPause = true;
             } else {
                 isPause = false;
@@ -76,17 +76,17 @@ public class Player : MonoBehaviour
         } else {
             isPause = false;
         }
-        if (GameControl.Instance.gameState == GameState.Runing && canMouseDown && Input.GetMouseButtonDown(button: 0) && !isPause) {
+        if (GameControl.Instance.gameState == GameState.Runing && canMouseDown && Input.GetMouseButtonDown(0) && !isPause) {
             canMouseDown = false;
             isInGame = true;
             // For the first two roads the player walks 158 right; later the world scrolls left
             // instead and the player tweens to its own spot, only to time the isDie callback.
             if (Road.roadNum < 2) {
-                playerAnimation.Play(name: "Move");
+                playerAnimation.Play("Move");
                 StartCoroutine("MoveSound");
                 iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f, "oncomplete", "isDie"));
             } else if (Road.roadNum >= 2) {
-                playerAnimation.Play(name: "Move");
+                playerAnimation.Play("Move");
                 StartCoroutine("MoveSound");
                 iTween.MoveTo(this.gameObject, iTween.Hash("position", transform.position, "easetype", iTween.EaseType.linear, "time", 0.3f, "oncomplete", "isDie"));
             }
@@ -100,33 +100,33 @@ public class Player : MonoBehaviour
     /// </summary>
     void isDie() {
         if (road.goonGame) {
-            playerAnimation.Play(name: "Fall");
+            playerAnimation.Play("Fall");
             // Duration is distance over speed: 200 units down takes 0.4 s.
             iTween.MoveTo(this.gameObject, iTween.Hash("y", Road.nowPosition.y + 40f, "easetype", iTween.EaseType.linear, "time", (transform.position.y - Road.nowPosition.y) / fallspeed, "oncomplete", "ChangeToStay"));
         }
     }
     void ChangeToStay() {
         EffectMusicController.Instance.Play(SE_Stop);
-        playerAnimation.Play(name: "Stay");
+        playerAnimation.Play("Stay");
         // Records this landing height so the next road must not be above it.
         Road.lastPosition = Road.nowPosition;
     }
     IEnumerator Die() {
-        playerAnimation.Play(name: "Die");
+        playerAnimation.Play("Die");
         iTween.MoveTo(this.gameObject, iTween.Hash("y", -430f, "easetype", iTween.EaseType.linear, "time", (transform.position.y + 430f) / dieFallSpeed));
-        yield return new WaitForSeconds(seconds: (transform.position.y + 430f) / dieFallSpeed);
-        playerAnimation.Play(name: "Effect");
+        yield return new WaitForSeconds((transform.position.y + 430f) / dieFallSpeed);
+        playerAnimation.Play("Effect");
         EffectMusicController.Instance.Play(SE_Death);
-        yield return new WaitForSeconds(seconds: 0.4f);
+        yield return new WaitForSeconds(0.4f);
         // Guards against showing the ending more than once per run.
         if (!isEndingShown) {
             isEndingShown = true;
-            Ending.Instance.Show(score: nowscore);
+            Ending.Instance.Show(nowscore);
         }
     }
     public void DieAnimation() {
         Vector3 nextPosition = transform.position + new Vector3(158f, 0f, 0f);
-        playerAnimation.Play(name: "Move");
+        playerAnimation.Play("Move");
         StartCoroutine("MoveSound");
         iTween.MoveTo(this.gameObject, iTween.Hash("position", nextPosition, "easetype", iTween.EaseType.linear, "time", 0.3f));
     }
@@ -149,15 +149,15 @@ public class Player : MonoBehaviour
     /// canMouseDown reopens 0.2 s after landing to debounce taps.
     /// </summary>
     IEnumerator OpenMouseDown() {
-        yield return new WaitForSeconds(seconds: 0.2f);
+        yield return new WaitForSeconds(0.2f);
         canMouseDown = true;
     }
     IEnumerator MoveSound() {
         for (int i = 0; i < 2; i++) {
             EffectMusicController.Instance.Play(SE_Foot_L);
-            yield return new WaitForSeconds(seconds: 0.04f);
+            yield return new WaitForSeconds(0.04f);
             EffectMusicController.Instance.Play(SE_Foot_R);
-            yield return new WaitForSeconds(seconds: 0.04f);
+            yield return new WaitForSeconds(0.04f);
         }
     }
 }

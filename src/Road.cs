@@ -32,7 +32,7 @@ public class Road : MonoBehaviour
         StopAllCoroutines();
     }
     void Start() {
-        player = GameObject.FindWithTag(tag: "Player").GetComponent<Player>();
+        player = GameObject.FindWithTag("Player").GetComponent<Player>();
         isOver = false;
         goonGame = true;
     }
@@ -43,12 +43,12 @@ public class Road : MonoBehaviour
             // Fall speed rises 10 every five roads: 12 roads gives 2 * 10 + 250 = 270.
             int t = roadNum / 5;
             speed = t * 10 + 250;
-            transform.Translate(translation: Vector3.down * speed * Time.deltaTime);
+            transform.Translate(Vector3.down * speed * Time.deltaTime);
         } else {
-            transform.Translate(translation: Vector3.zero);
+            transform.Translate(Vector3.zero);
         }
         // Any valid tap stops this road falling and judges the step.
-        if (Input.GetMouseButtonDown(button: 0) && !player.isPause && GameControl.Instance.gameState == GameState.Runing) {
+        if (Input.GetMouseButtonDown(0) && !player.isPause && GameControl.Instance.gameState == GameState.Runing) {
             isFall = false;
             isDie();
             // Each road slides 158 left once per landing; Player re-enables canMove.
@@ -68,7 +68,7 @@ public class Road : MonoBehaviour
             }
         }
         if (transform.position.x <= -390f) {
-            Destroy(obj: this.gameObject);
+            Destroy(this.gameObject);
         }
     }
     void isDie() {
@@ -91,7 +91,7 @@ public class Road : MonoBehaviour
         }
     }
     IEnumerator TriggerFinish() {
-        yield return new WaitForSeconds(seconds: 0.3f);
+        yield return new WaitForSeconds(0.3f);
         GameManager.TriggerGameOver();
     }
 }

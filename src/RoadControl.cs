@@ -21,7 +21,7 @@ public class RoadControl : MonoBehaviour
     private void gameOver() {
     }
     void Start () {
-        player = GameObject.FindWithTag(tag: "Player").GetComponent<Player>();
+        player = GameObject.FindWithTag("Player").GetComponent<Player>();
         transform.localPosition = new Vector3(-92f, 10f, 0f);
         // Resets the shared static counter, which otherwise survives scene reloads.
         Road.roadNum = 0;
@@ -29,12 +29,12 @@ public class RoadControl : MonoBehaviour
     void Update () {
         if (player.isRoadNeedFall && GameControl.Instance.gameState == GameState.Runing) {
             if (Road.roadNum <= 1) {
-                Instantiate(original: roadPrefab, position: this.transform.position, rotation: Quaternion.identity);
+                Instantiate(roadPrefab, this.transform.position, Quaternion.identity);
                 Road.roadNum++;
                 transform.position += new Vector3(158f, 0f, 0f);
             } else if (Road.roadNum > 1) {
                 nextPosition = transform.position - new Vector3(158f, 0f, 0f);
-                Instantiate(original: roadPrefab, position: nextPosition, rotation: Quaternion.identity);
+                Instantiate(roadPrefab, nextPosition, Quaternion.identity);
                 Road.roadNum++;
             }
             // Cleared so only one road spawns per request.

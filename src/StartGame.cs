@@ -25,7 +25,7 @@ public class StartGame : MonoBehaviour
                 // Same accelerating alpha ramp as BackToTitle, so full black arrives in about
                 // seven ticks.
                 View.color += new Color(0f, 0f, 0f, i);
-                yield return new WaitForSeconds(seconds: 0.05f);
+                yield return new WaitForSeconds(0.05f);
                 i += 0.05f;
             }
         Application.LoadLevel(1);
