@@ -56,7 +56,7 @@ public class GameTests
     }
 
     [Fact]
-    public void T1_TitlePlaysMusicPulsesTheLogoAndExitsOnEscape() {
+    public void TitlePlaysMusicPulsesTheLogoAndExitsOnEscape() {
         Engine.Load(0);
         Engine.Run(0.6f);
         Assert.Equal(1.05f, Find("Logo").transform.localScale.x, 0.001f);
@@ -71,7 +71,7 @@ public class GameTests
     }
 
     [Fact]
-    public void T2_StartFadesOnceThenLoadsTheGame() {
+    public void StartFadesOnceThenLoadsTheGame() {
         Engine.Load(0);
         Engine.Tap(320f, 400f);
         Engine.Tap(320f, 400f);
@@ -83,7 +83,7 @@ public class GameTests
     }
 
     [Fact]
-    public void T3_HelpShowsAndBlocksTheButtonsUntilTheNextTap() {
+    public void HelpShowsAndBlocksTheButtonsUntilTheNextTap() {
         Engine.Load(0);
         Engine.Tap(160f, 180f);
         Assert.True(Find("HelpView").activeSelf);
@@ -98,7 +98,7 @@ public class GameTests
     }
 
     [Fact]
-    public void T4_SoundTogglesAndIsRestoredAfterARestart() {
+    public void SoundTogglesAndIsRestoredAfterARestart() {
         Engine.Load(0);
         Engine.Tap(480f, 180f);
         Assert.Equal(0f, AudioListener.volume);
@@ -114,7 +114,7 @@ public class GameTests
     }
 
     [Fact]
-    public void T5_PromptFadesByATenthThenSnapsBack() {
+    public void PromptFadesByATenthThenSnapsBack() {
         Engine.Load(0);
         tk2dSprite prompt = Get<tk2dSprite>("Prompt");
         Engine.Run(0.3f);
@@ -125,7 +125,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G1_TheFirstTapStartsTheRun() {
+    public void TheFirstTapStartsTheRun() {
         Engine.Load(1);
         Assert.Equal(1, Heard("music: BGM_InGame"));
         Engine.Frame();
@@ -142,7 +142,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_EachGoodStepLandsOnTheRoadAndScoresFive() {
+    public void EachGoodStepLandsOnTheRoadAndScoresFive() {
         StartRun();
         Engine.Run(1.2f);
         Step();
@@ -163,7 +163,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_ABadStepAMissedRoadOrMagmaEndsTheRun() {
+    public void ABadStepAMissedRoadOrMagmaEndsTheRun() {
         StartRun();
         Engine.Run(1.2f);
         Step();
@@ -182,7 +182,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G4_TheTopThreeAreKeptAcrossRestarts() {
+    public void TheTopThreeAreKeptAcrossRestarts() {
         StartRun();
         Engine.Run(1.2f);
         Step();
@@ -200,7 +200,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G5_PauseStopsTimeUntilResume() {
+    public void PauseStopsTimeUntilResume() {
         StartRun();
         Engine.Run(0.5f);
         Transform road = Roads().Single().transform;
@@ -222,7 +222,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_BackTryAgainAndFeedbackLeaveTheRun() {
+    public void BackTryAgainAndFeedbackLeaveTheRun() {
         StartRun();
         TouchMagma();
         Engine.Run(3f);
@@ -241,7 +241,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G7_TheSceneryScrollsWrapsAndSlides() {
+    public void TheSceneryScrollsWrapsAndSlides() {
         StartRun();
         Engine.Run(1.2f);
         Step();
@@ -268,7 +268,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_EscapeDuringTheGameAsksToExit() {
+    public void EscapeDuringTheGameAsksToExit() {
         StartRun();
         Engine.Escape();
         Assert.True(Engine.quit);
